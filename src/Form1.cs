@@ -51,7 +51,7 @@ public class Form1 : Form
     foreach (MyPoint p in Game.points) { p.status = MyPoint.UnClicked; }
     cellP=-1;
     // The path is kept and the pictures are reset; the map, lines and points stay the same.
-    foreach (PictureBox snap in strawberry) { snap.Load(Path.Combine(Environment.CurrentDirectory, "resources\\unpicked.jpg")); } 
+    foreach (PictureBox snap in strawberry) { snap.Load(Path.Combine(Environment.CurrentDirectory, "resources/unpicked.jpg")); } 
   }
   
   private void drawStrawBerries()
@@ -60,7 +60,7 @@ public class Form1 : Form
     //-cellsize/4: minus a little extra width, attemp to make the strawberry is at the cross points properly.
     foreach (MyPoint p in Game.points)  
     { snap = new PictureBox(); strawberry.Add(snap);  snap.Size = new Size(w, h); snap.Location = new Point(p.x + w - cellsize / 4, p.y + h - cellsize / 4);
-      snap.Load(Path.Combine( Environment.CurrentDirectory, "resources\\unpicked.jpg"));  snap.BackColor = Color.Transparent;
+      snap.Load(Path.Combine( Environment.CurrentDirectory, "resources/unpicked.jpg"));  snap.BackColor = Color.Transparent;
       // Setting Parent adds the picture to the form's controls so it shows and gets mouse events.
       snap.Parent = this;
       snap.Click += new EventHandler(pictureBox_Click);
@@ -86,7 +86,7 @@ public class Form1 : Form
   
   private void Form1_Load(object sender, EventArgs e)
   { cellP = -1;
-    this.Icon = new System.Drawing.Icon(Path.Combine(Environment.CurrentDirectory, "resources\\strawberry-icon.ico"));
+    this.Icon = new System.Drawing.Icon(Path.Combine(Environment.CurrentDirectory, "resources/strawberry-icon.ico"));
     this.BackColor = Color.Ivory;
     btnNewGame.BackColor = Color.Gray; btnRestart.BackColor = Color.Gray;
     newGame();
@@ -101,12 +101,12 @@ public class Form1 : Form
     // Each point can be picked only once per walk.
     if(id >= Game.points.Count() || Game.points[id].status == MyPoint.singleClicked ) return;
     //attemping to pick it.
-    if (cellP == -1) { strawberry[id].Load(Path.Combine(Environment.CurrentDirectory,"resources\\home.jpg")); }
-    else if (areNeighbours(id,WalkRecord[cellP])) {strawberry[id].Load(Path.Combine(Environment.CurrentDirectory,"resources\\picked0.jpg"));
+    if (cellP == -1) { strawberry[id].Load(Path.Combine(Environment.CurrentDirectory,"resources/home.jpg")); }
+    else if (areNeighbours(id,WalkRecord[cellP])) {strawberry[id].Load(Path.Combine(Environment.CurrentDirectory,"resources/picked0.jpg"));
                                                    // The previous head turns into a plain picked
                                                    // picture, except home at index 0 which keeps its
                                                    // home picture.
-                                                   if(cellP!=0) strawberry[WalkRecord[cellP]].Load(Path.Combine(Environment.CurrentDirectory,"resources\\picked.jpg"));
+                                                   if(cellP!=0) strawberry[WalkRecord[cellP]].Load(Path.Combine(Environment.CurrentDirectory,"resources/picked.jpg"));
                                                   }
     else return;
     
@@ -156,11 +156,11 @@ public class Form1 : Form
     int id=0; for(id=0; id < strawberry.Count();id++) {  if(sender.Equals(strawberry[id])) break;   }
     // Only the last picked point can be undone.
     if(id!=WalkRecord[cellP] || Game.points[id].status != MyPoint.singleClicked) return;
-    strawberry[id].Load(Path.Combine(Environment.CurrentDirectory, "resources\\unpicked.jpg"));
+    strawberry[id].Load(Path.Combine(Environment.CurrentDirectory, "resources/unpicked.jpg"));
     Game.points[id].status = MyPoint.UnClicked;
     cellP--; 
     // The new head shows picked0; home at index 0 keeps its home picture.
-    if(cellP>0) strawberry[WalkRecord[cellP]].Load(Path.Combine(Environment.CurrentDirectory,"resources\\picked0.jpg"));
+    if(cellP>0) strawberry[WalkRecord[cellP]].Load(Path.Combine(Environment.CurrentDirectory,"resources/picked0.jpg"));
   }
   
  
