@@ -38,6 +38,8 @@ public class Form1 : Form
     foreach (PictureBox snap in strawberry) { snap.Dispose(); this.Invalidate(); }
     strawberry.Clear(); strawberry.TrimExcess();
     Game.init(width, height, cellsize); Game.oneGame();  drawStrawBerries();
+    // The walk holds one entry per point; a 7x6 map can have more than 49 points.
+    WalkRecord = new int[Game.points.Count()];
     // Each grid step on screen is w+w wide and h+h high; the extra two steps leave margin.
     // Example: width 3 gives (5)*(96)-48 = 432.
     Size = new Size((width + 2) * (w + w) - w, (height + 2) * (h + h) - h);
