@@ -15,7 +15,7 @@ public class Form1 : Form
   static int cellP;
   static List<PictureBox> strawberry = new List<PictureBox>();            
   static int width = 3, height = 3, cellsize = 40, w/*add cell width to allow 2 cells' length*/ = cellsize + 8, h/*ditto*/ = cellsize + 12;
-  static int[] WalkRecord = new int[49];
+  static int[] WalkRecord;
   static int Level = width + height + 2;
 
   protected void newGame()
