@@ -2,11 +2,11 @@ using System;
     
 namespace WindowsFormsApplication1{
 /// <summary>
-/// Unordered array of cells, up to Capacity entries.
+/// Unordered array of cells, up to Capacity*Capacity entries.
 /// </summary>
 class MyCollection
 { const int Capacity=60;
-  Cell[] array=new Cell[Capacity];
+  Cell[] array=new Cell[Capacity*Capacity];
   int Size = 0;
 
   public MyCollection() { Size=0; }
@@ -21,8 +21,8 @@ class MyCollection
   public Cell get(int i) { return array[i]; }
 
   /// <summary>
-  /// The check compares against Capacity*Capacity, while the array holds Capacity cells; only a
-  /// message is written before the store.
+  /// The check compares against Capacity*Capacity, the size of the array; only a message is
+  /// written before the store.
   /// </summary>
   public void Add(Cell p) {if(Size==Capacity*Capacity) {Console.Write("\n System design size is "+Capacity+"; now it would be over "+Capacity+". exit.\n"); } array[Size++]=p; }
 
