@@ -83,6 +83,7 @@ public class Form1 : Form
 
     Pen pen = new Pen(Color.Black); pen.Width = 2.0F; 
     foreach (MyLine line in Game.lines) { g.DrawLine(pen,line.x1+cX,line.y1+cY,line.x2+cX,line.y2+cY); }
+    pen.Dispose();
   }
 
   
