@@ -22,11 +22,11 @@ public class Form1 : Form
   {
     cellP = -1;
    if(version < 1.0)
-   { if (Level%2==0)  this.Text = "PickStrawberries V1.0 (Sam Sample@Example)- Level " +(Level%2==0? Level/2: Level/2);
+   { if (Level%2==0)  this.Text = "PickStrawberries V1.0 (Sam Sample@Example)- Level " + Level/2;
      else  this.Text = "PickStrawberries V1.0 (Sam Sample@Example) - Level " + Level/2 + ".5";
    }
    else
-   { if (Level%2==0) this.Text = "PickStrawberries - Level " +(Level%2==0? Level/2: Level/2);
+   { if (Level%2==0) this.Text = "PickStrawberries - Level " + Level/2;
      else  this.Text = "PickStrawberries - Level " + Level/2 + ".5";
    }
 
@@ -97,7 +97,6 @@ public class Form1 : Form
  
   private void pictureBox_Click(object sender, EventArgs e)
   { //get which point is selected.
-    PictureBox aPictureBox = (PictureBox)sender; 
     // When sender is not found, id ends at strawberry.Count and the next check returns.
     int id=0; for(id=0; id < strawberry.Count();id++) {  if(sender.Equals(strawberry[id])) break;   }
 
