@@ -86,12 +86,12 @@ class DrawMap
   private void drawStrawberry(){  
     for(var i = 0; i < Width; i ++)
           for(var j = 0; j < Height; j ++)
-              if(map[i,j].status == 1) {
+              if(map[i,j].status == Cell.Land) {
                   // Each land cell adds its four corners once; shared corners are skipped.
-                  if(!existPoint(i*CellSize, j*CellSize)) addPoint(i*CellSize, j*CellSize, 0,0);
-                  if(!existPoint(i*CellSize, (j+1)*CellSize)) addPoint(i*CellSize, (j+1)*CellSize, 0,0);
-                  if(!existPoint((i+1)*CellSize, j*CellSize)) addPoint((i+1)*CellSize, j*CellSize, 0,0);
-                  if(!existPoint((i+1)*CellSize, (j+1)*CellSize)) addPoint((i+1)*CellSize, (j+1)*CellSize, 0,0);
+                  if(!existPoint(i*CellSize, j*CellSize)) addPoint(i*CellSize, j*CellSize, 0, MyPoint.UnClicked);
+                  if(!existPoint(i*CellSize, (j+1)*CellSize)) addPoint(i*CellSize, (j+1)*CellSize, 0, MyPoint.UnClicked);
+                  if(!existPoint((i+1)*CellSize, j*CellSize)) addPoint((i+1)*CellSize, j*CellSize, 0, MyPoint.UnClicked);
+                  if(!existPoint((i+1)*CellSize, (j+1)*CellSize)) addPoint((i+1)*CellSize, (j+1)*CellSize, 0, MyPoint.UnClicked);
               }      
   }
 }//End of class DrawMap
