@@ -10,8 +10,8 @@ class DrawMap
   /// </summary>
   int[] segType = { 0, 1, 2,4,8,16,32,64,128,256,512,1024,2048};//type of segments that can be drawn in a Rectangle area.
   int[,] seg;//the segment, each corresponding to 1 type above (0,1,2,4,8,16,32,64,128,256,512,1024,2048 ). 
-   List<MyLine> lines = new List<MyLine>();
-   List<MyPoint> points = new List<MyPoint>(); 
+   List<MyLine> lines;
+   List<MyPoint> points;
   Random rnd;
   public DrawMap(int width, int height, int cellsize, Cell[,] Map, List<MyLine> Lines, List<MyPoint> Points) 
   { Width = width; Height = height; CellSize = cellsize; map = Map;

@@ -157,7 +157,7 @@ class PlanMap
 
   public void generateLands()
   { init();
-    Cell p=new Cell();
+    Cell p;
     // Cells that fail setLand are already lakes and add no neighbours.
     while((p=pickCandidate())!=null) { Console.Write("\n setLand("+p.x+","+p.y+")"); if(setLand(p.x,p.y)) {addLakes(p);  addCandidates(p);   } }
     Console.Write("\ngenerateLands(): for those who have not been set to Cell.Land or Cell.Lake, now set them to be Cell.Lake");
