@@ -32,7 +32,7 @@ class PlanMap
   /// </summary>
   private void addLakes(Cell p)
   {  int x=p.x; int y=p.y;
-   //upper the p.
+   //left the p.
    if (x-1>=0 && map[x-1,y].status == Cell.Land)
    { if(y-1>=0 && map[x-1,y-1].status == Cell.Land)
    {   if(map[x,y-1].status == Cell.Land) {Console.Write("\naddLakes(p): map["+x+","+(y-1)+"].status == Cell.Land. This should not happen.\n"); handleError();} 
@@ -44,7 +44,7 @@ class PlanMap
    }
    }
    
-   if (y-1>=0 && map[x,y-1].status == Cell.Land)//left the p.
+   if (y-1>=0 && map[x,y-1].status == Cell.Land)//upper the p.
    { if(x-1>=0 && map[x-1,y-1].status == Cell.Land)
    {    if(map[x-1,y].status == Cell.Land) {Console.Write("\naddLakes(p): map["+(x-1)+","+y+"].status == Cell.Land. This should not happen.\n"); handleError();} 
      else if(map[x-1,y].status != Cell.Lake) setLake(x-1,y); 
