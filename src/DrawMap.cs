@@ -23,7 +23,7 @@ class DrawMap
   } 
     
   
-  private void addLine(int x1, int x2, int x3, int x4) { lines.Add(new MyLine(x1,x2,x3,x4) ); }
+  private void addLine(int x1, int y1, int x2, int y2) { lines.Add(new MyLine(x1,y1,x2,y2) ); }
   private void clearLines() { lines.Clear(); }
   private void addPoint(int x, int y, int type, int status) { points.Add(new MyPoint(x,y,type,status) ); }
   private bool existPoint(int x, int y) { 
